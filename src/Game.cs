@@ -145,8 +145,8 @@ public class Game : MonoBehaviour
 	public void SetCash(int cash)
 	{
 		this.currentCash+=cash;
-		// Cash earned here is only added to currentCash; totalCash is banked in MissionComplete.
-		text_gamecash.text=GameConstants.totalCash+"";
+		// The display shows this level's cash; totalCash is banked in MissionComplete.
+		text_gamecash.text=currentCash+"";
 
 	}
 	
