@@ -196,11 +196,13 @@ public class Game : MonoBehaviour
 		
 		int s1 = ss-seconds;
 		
-		  if(s1==0){
+		  // A long frame can skip past zero, so every minute that has run out rolls over.
+		  while(s1<=0){
 	    	// At 0 minutes no rollover happens and Update ends the level.
 	    	if(mm!=0){
 				ss+=60;
 				mm--;
+				s1+=60;
 				}else{
 				return;
 				}
@@ -351,9 +353,9 @@ public class Game : MonoBehaviour
 		
 		GameConstants.levelNo++;
 		
-		// levelNo is capped at totalLevels.
+		// levelNo is zero-based, so it is capped at the last level, totalLevels-1.
 		if(GameConstants.levelNo>=GameConstants.totalLevels){
-			GameConstants.levelNo=GameConstants.totalLevels;
+			GameConstants.levelNo=GameConstants.totalLevels-1;
 		}
 		
 		gameTimer.reset();

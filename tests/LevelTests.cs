@@ -38,6 +38,10 @@ public class LevelTests : Fresh {
 		Assert.Equal("4:51", Text("text_gametime"));
 		Level.Wait(70);
 		Assert.Equal("3:41", Text("text_gametime"));
+		// A frame of over a minute, as when the app resumes, rolls over every minute it skips.
+		PlayerLoop.Frame(130);
+		PlayerLoop.Frame(Level.Step);
+		Assert.Equal("1:31", Text("text_gametime"));
 	}
 
 	[Fact]
