@@ -54,7 +54,7 @@ public class DialogButton : MonoBehaviour{
 	oldScale = transform.localScale;
 	
 	// Start must run before Normal, Selected or a textured press, since those use render.
-	render=(SpriteRenderer)gameObject.GetComponent<SpriteRenderer>().renderer;
+	render=gameObject.GetComponent<SpriteRenderer>();
 	}
 	
 	public void Reset(){

@@ -422,7 +422,7 @@ public class Game : MonoBehaviour
     Timer CreateTimer(int delay_) {
         
         // Clones the scene's Timer object so this level gets its own timer.
-        GameObject timer = (GameObject)Instantiate(GameObject.Find("Timer").gameObject, Vector3.zero, Quaternion.identity);
+        GameObject timer = (GameObject)Instantiate(GameObject.Find("Timer"), Vector3.zero, Quaternion.identity);
         Timer t = (Timer)timer.GetComponent("Timer");
         t.SetTimeDuration(delay_);
         return t;
