@@ -95,7 +95,6 @@ public class DialogButton : MonoBehaviour{
 	 // are read.
 	 Ray ray = cam.ScreenPointToRay ( Input.mousePosition );
 	   RaycastHit hit;
-	   Vector2 mousepos = new Vector2(Input.mousePosition.x,Screen.height-Input.mousePosition.y);
 	if(Application.platform == RuntimePlatform.Android){
 	for( int i=0; i<Input.touchCount; i++){
 	
@@ -204,11 +203,8 @@ public class DialogButton : MonoBehaviour{
 		 // Width is scaled by the ratio of current to default aspect; at 1920x1080 against
 		 // 960x640, 1 becomes 640/960*1920/1080, about 1.19.
 		 float scalex1=scalex*DefaultScreenHeight/DefaultScreenWidth*CurrentScreenWidth/CurrentScreenHeight;
-	     float scalex2=scaley*DefaultScreenWidth/DefaultScreenHeight*CurrentScreenWidth/CurrentScreenHeight;
 	     
 	     float scaley1=scaley*DefaultScreenHeight/DefaultScreenWidth*CurrentScreenWidth/CurrentScreenHeight;
-		 float scaley2=scaley*DefaultScreenWidth/DefaultScreenHeight*CurrentScreenHeight/CurrentScreenWidth;
-		 float scaley3=scaley*DefaultScreenHeight/DefaultScreenWidth*CurrentScreenHeight/CurrentScreenWidth;
 		 if(MultiresScale){
 			if(!maintainAspectRation){
 	       		// Without maintainAspectRation only x changes, so the sprite stretches
