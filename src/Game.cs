@@ -194,15 +194,15 @@ public class Game : MonoBehaviour
 		// the seconds left in the current minute.
 		seconds = gameTimer.GetElapsedTime();
 		
-		int s1 = ss-seconds;
+		int secondsLeft = ss-seconds;
 		
 		  // A long frame can skip past zero, so every minute that has run out rolls over.
-		  while(s1<=0){
+		  while(secondsLeft<=0){
 	    	// At 0 minutes no rollover happens and Update ends the level.
 	    	if(mm!=0){
 				ss+=60;
 				mm--;
-				s1+=60;
+				secondsLeft+=60;
 				}else{
 				return;
 				}
